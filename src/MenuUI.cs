@@ -194,24 +194,20 @@ public class MenuUI : MonoBehaviour {
 	
 	public void switchSound(){
 		audio.switchSFX();
-		// The toggle has already run, so the sprite shows the opposite of the new state, unlike
-		// Start, which shows soundOff when SFX is off.
 		if (audio.getSFX()){
-			sfxImage.sprite = soundOff;
+			sfxImage.sprite = soundOn;
 		}
 		else{
-			sfxImage.sprite = soundOn;
+			sfxImage.sprite = soundOff;
 		}
 	}
 	public void switchMusic(){
 		audio.switchMusic();
-		// As with switchSound, the sprite is chosen after the toggle and shows the opposite of the
-		// new state.
 		if (audio.getMusic()){
-			musicImage.sprite = musicOff;
+			musicImage.sprite = musicOn;
 		}
 		else{
-			musicImage.sprite = musicOn;
+			musicImage.sprite = musicOff;
 		}
 	}
 	
