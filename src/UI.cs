@@ -666,10 +666,10 @@ public class UI : MonoBehaviour {
     {
         audio.switchMusic();
         if (audio.getMusic() == true) {
-            musicImage.sprite = musicOff;
+            musicImage.sprite = musicOn;
         }
         else {
-            musicImage.sprite = musicOn;
+            musicImage.sprite = musicOff;
         }
     }
 
@@ -680,10 +680,10 @@ public class UI : MonoBehaviour {
     {
         audio.switchSFX();
         if (audio.getSFX() == true) {
-            sfxImage.sprite = soundOff;
+            sfxImage.sprite = soundOn;
         }
         else {
-            sfxImage.sprite = soundOn;
+            sfxImage.sprite = soundOff;
         }
     }
 
