@@ -138,5 +138,6 @@ public class GlobalVars : MonoBehaviour {
 	}
 
 	public void openAchievement(string name){
+		Social.ReportProgress(name, 100, (bool success) => {});
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the Google Play Games sign-in plugin: Activate makes the engine's Social API answer
-// through it. Signing in succeeds at once unless a test's own call refuses it, and the
-// achievements and leaderboard screens go to the player's trace.
+// through it. Signing in succeeds at once unless a test's own call refuses it; a signed-in player's
+// completed achievements are kept for the run, and the achievements and leaderboard screens go to
+// the player's trace.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GooglePlayGames
@@ -13,6 +15,7 @@ namespace GooglePlayGames
         // Set only by a test, to see a refused sign-in.
         internal static bool refuseSignIn;
         internal bool signedIn;
+        internal readonly List<string> unlocked = new List<string>();
 
         public static PlayGamesPlatform Activate()
         {
@@ -28,7 +31,14 @@ namespace GooglePlayGames
             callback(signedIn);
         }
 
-        public void ShowAchievementsUI() { Player.Log("gplay: achievements screen"); }
+        // Progress of 100 completes an achievement; a player who is not signed in gets false.
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (signedIn && progress >= 100 && !unlocked.Contains(achievementID)) unlocked.Add(achievementID);
+            callback(signedIn);
+        }
+
+        public void ShowAchievementsUI() { Player.Log("gplay: achievements screen: " + string.Join(", ", unlocked)); }
         public void ShowLeaderboardUI() { Player.Log("gplay: leaderboard screen"); }
     }
 }

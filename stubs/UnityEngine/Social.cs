@@ -12,6 +12,7 @@ namespace UnityEngine
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }
+        void ReportProgress(string achievementID, double progress, Action<bool> callback);
         void ShowAchievementsUI();
         void ShowLeaderboardUI();
     }
@@ -21,6 +22,11 @@ namespace UnityEngine
         public static ISocialPlatform Active;
 
         public static ILocalUser localUser { get { return Active.localUser; } }
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (Active != null) Active.ReportProgress(achievementID, progress, callback);
+        }
 
         public static void ShowAchievementsUI() { if (Active != null) Active.ShowAchievementsUI(); }
         public static void ShowLeaderboardUI() { if (Active != null) Active.ShowLeaderboardUI(); }
