@@ -116,6 +116,11 @@ public class EndOfMissionTests : LevelTest
         float y = Heli.transform.position.y;
         Player.Frames(10);
         Assert.Equal(y, Heli.transform.position.y);
+        Click("UI", "switchSFX");
+        Click("UI", "switchMusic");
+        Assert.Equal("soundOff", Get<Image>("UI/Paused/BGPanel/SFX").sprite.name);
+        Assert.Equal("musicOff", Get<Image>("UI/Paused/BGPanel/Music").sprite.name);
+        Assert.Equal(0, PlayerPrefs.GetInt("Music"));
         Click("UI", "Play");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Heli.GetComponent<Controls>().isEnabled);

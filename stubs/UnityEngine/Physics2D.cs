@@ -17,11 +17,11 @@ namespace UnityEngine
         public void AddTorque(float torque) { angularVelocity += torque / mass * 0.02f; }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
 
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public abstract Bounds bounds { get; }
 
         // The nearest Rigidbody2D on this object or above it.
         public Rigidbody2D attachedRigidbody
