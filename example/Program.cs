@@ -86,7 +86,8 @@ public static class Host
     {
         string[] parts = path.Split('/', 2);
         GameObject g = GameObject.Find(parts[0]);
-        if (g != null && parts.Length > 1) g = g.transform.Find(parts[1]) == null ? null : g.transform.Find(parts[1]).gameObject;
+        Transform child = g != null && parts.Length > 1 ? g.transform.Find(parts[1]) : null;
+        if (parts.Length > 1) g = child == null ? null : child.gameObject;
         if (g == null) return "no object " + path;
         string[] names = member.Split('.');
         if (names.Length != 2) return "bad member " + member;
