@@ -44,7 +44,7 @@ public static class Scenes
         global.AddComponent<GPlay>();
         global.AddComponent<Ads>();
         global.AddComponent<AudioSettings>().mainMixer = new AudioMixer("MusicVol", "SFXVol");
-        foreach (string music in new[] { "menu music", "completed music", "failed music" }) global.AddComponent<AudioSource>().sound = music;
+        Sounds(global, "menu music", "completed music", "failed music");
     }
 
     static void MenuScene()
