@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +8,6 @@ public class ResourceCollect : MonoBehaviour {
 	public string type;
 	public float amount;
 	private bool taken;
-	private static Dictionary<string,int> bb;
 	
 	void Start () {
 
