@@ -40,8 +40,8 @@ public class Rotor : MonoBehaviour {
 			}
 			// Pitch goes from 1.0 to 1.1 and volume from 0 to 1 as rotorSpeed rises to
 			// maxRotorSpeed.
-			sound.pitch = 1+((float)rotorSpeed/(float)maxRotorSpeed)*0.1f;
-			sound.volume =  ((float)rotorSpeed/(float)maxRotorSpeed);
+			sound.pitch = 1+((float)rotorSpeed/maxRotorSpeed)*0.1f;
+			sound.volume =  ((float)rotorSpeed/maxRotorSpeed);
 		}
 		else if (sound.isPlaying){
 			sound.Pause ();
@@ -76,7 +76,7 @@ public class Rotor : MonoBehaviour {
 			// Lift scales with rotor speed and with how far vertical speed is below targetYvel,
 			// e.g. half the force at half the target speed; above the target it pushes down.
 			// targetYvel must not be zero.
-			chopperBody.AddForce(forceAmount*transform.up*((float)rotorSpeed/(float)maxRotorSpeed)*((targetYvel-currentYvel)/targetYvel));
+			chopperBody.AddForce(forceAmount*transform.up*((float)rotorSpeed/maxRotorSpeed)*((targetYvel-currentYvel)/targetYvel));
 		}
 	}
 	

@@ -221,7 +221,7 @@ public class UI : MonoBehaviour {
                     repairfill.color = new Color(1.0f, (percentage) * 2, 0.0f, repairfill.color.a);
                 }
                 // Rotate propeller icon according to rotor
-                propeller.Rotate(0.0f, 0.0f, (float)rotor.rotorSpeed);
+                propeller.Rotate(0.0f, 0.0f, rotor.rotorSpeed);
             }
             // Pause with Escape -key
             if (Input.GetKeyDown(KeyCode.Escape)) {
